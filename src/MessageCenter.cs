@@ -54,7 +54,7 @@ public class MessageCenter : MonoBehaviour {
     /// </summary>
     /// <param name="messageType">消息类型/键名/</param>
     /// <param name="msgEntity">消息数据</param>
-    public static void DispatchMessage(string messageType, MessageEntity msgEntity)
+    public static void DispatchMessage(string messageType, MessageEntity msgEntity = null)
     {
         if (string.IsNullOrEmpty(messageType))//消息类型为空？
         {

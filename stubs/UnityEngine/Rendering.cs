@@ -1,0 +1,97 @@
+// Stand-in for Unity's rendering-side components (Camera, Renderer, SpriteRenderer, MeshRenderer, Material, Sprite,
+// Animation, ParticleSystem). Written here from what the game calls; it is not the real Unity library. Nothing is
+// drawn: these hold the values the game sets and reads.
+namespace UnityEngine
+{
+    /// <summary>Orthographic, size 5, on a 1920x1080 screen.</summary>
+    public class Camera : Behaviour
+    {
+        public float orthographicSize = 5;
+        const float Aspect = (float)Screen.width / Screen.height;
+
+        public static Camera main
+        {
+            get
+            {
+                foreach (Camera c in Engine.Active<Camera>())
+                    if (c.enabled && c.CompareTag("MainCamera")) return c;
+                return null;
+            }
+        }
+
+        public Vector3 ScreenToWorldPoint(Vector3 p)
+        {
+            Vector3 c = transform.position;
+            return new Vector3(c.x + (p.x / Screen.width * 2 - 1) * orthographicSize * Aspect,
+                c.y + (p.y / Screen.height * 2 - 1) * orthographicSize, c.z + p.z);
+        }
+
+        public Vector3 WorldToScreenPoint(Vector3 w)
+        {
+            Vector3 c = transform.position;
+            return new Vector3(((w.x - c.x) / (orthographicSize * Aspect) + 1) / 2 * Screen.width,
+                ((w.y - c.y) / orthographicSize + 1) / 2 * Screen.height, w.z - c.z);
+        }
+
+        public Ray ScreenPointToRay(Vector3 p) { return new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0)), Vector3.forward); }
+    }
+
+    public struct Ray
+    {
+        public Vector3 origin { get; }
+        public Vector3 direction { get; }
+        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
+    }
+
+    public class Material : Object
+    {
+        internal Renderer owner;
+        public Color color { get; set; } = Color.white;
+    }
+
+    public class Sprite : Object { }
+
+    public class Renderer : Component
+    {
+        [SerializeField] bool _enabled = true;
+        Material _material;
+        public bool enabled { get { return _enabled; } set { _enabled = value; } }
+        public int sortingOrder { get; set; }
+        public Material material { get { return _material ?? (_material = new Material { owner = this }); } }
+    }
+
+    public class SpriteRenderer : Renderer
+    {
+        [SerializeField] Color _color = Color.white;
+        [SerializeField] Sprite _sprite;
+        public Color color { get { return _color; } set { _color = value; } }
+        public Sprite sprite { get { return _sprite; } set { _sprite = value; } }
+    }
+
+    public class MeshRenderer : Renderer { }
+
+    public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
+
+    /// <summary>Legacy animation: remembers the clip it was told to play.</summary>
+    public class Animation : Behaviour
+    {
+        string _playing;
+        public WrapMode wrapMode { get; set; }
+        public bool Play() { return Play("default"); }
+        public bool Play(string animation)
+        {
+            _playing = animation;
+            return true;
+        }
+        public bool IsPlaying(string name) { return _playing == name && isActiveAndEnabled; }
+    }
+
+    public class ParticleSystem : Component
+    {
+        public bool isPlaying { get; private set; }
+        public Color startColor { get; set; } = Color.white;
+        public float startSize { get; set; } = 1;
+        public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
+    }
+}
