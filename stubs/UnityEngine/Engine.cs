@@ -94,6 +94,32 @@ namespace UnityEngine
             for (int i = 0; i < n; i++) Frame();
         }
 
+        /// <summary>Pointer down at a world point, one frame.</summary>
+        public static void Press(float x, float y)
+        {
+            Input.SetPointer(new Vector2(x, y), true);
+            Frame();
+        }
+
+        /// <summary>The pointer moves straight to a world point over the time given, a frame each 0.02 s.</summary>
+        public static void Move(float x, float y, float seconds = 0.2f)
+        {
+            Vector2 from = Input.World, to = new Vector2(x, y);
+            int n = Math.Max(1, (int)Math.Round(seconds / FrameTime));
+            for (int i = 1; i <= n; i++)
+            {
+                Input.SetPointer(from + (to - from) * ((float)i / n), Input.GetMouseButton(0));
+                Frame();
+            }
+        }
+
+        /// <summary>Pointer up, one frame.</summary>
+        public static void Release()
+        {
+            Input.SetPointer(false);
+            Frame();
+        }
+
         public static void Reset()
         {
             foreach (GameObject go in objects)
@@ -214,7 +240,7 @@ namespace UnityEngine
         {
             if (go.activeSelf == value) return;
             bool was = go.activeInHierarchy;
-            go.activeSelf = value;
+            go._activeSelf = value;
             HierarchyChanged(go, was);
         }
 
@@ -293,7 +319,7 @@ namespace UnityEngine
             GameObject go = src.transform is RectTransform ? new GameObject(src.name, typeof(RectTransform)) : new GameObject(src.name);
             go.tag = src.tag;
             go.layer = src.layer;
-            go.activeSelf = src.activeSelf;
+            go._activeSelf = src.activeSelf;
             Transform t = go.transform, s = src.transform;
             t.localPosition = s.localPosition;
             t.localRotation = s.localRotation;

@@ -12,14 +12,13 @@ namespace UnityEngine
         static GameObject mouseTarget;
         static Button pressedButton;
 
-        /// <summary>Host side: where the pointer is (world units) and whether it is held down.</summary>
-        public static void SetPointer(Vector2 world, bool isDown)
+        internal static void SetPointer(Vector2 world, bool isDown)
         {
             pointer = world;
             held = isDown;
         }
 
-        public static void SetPointer(bool isDown) { held = isDown; }
+        internal static void SetPointer(bool isDown) { held = isDown; }
 
         internal static Vector2 World { get { return pointer; } }
 

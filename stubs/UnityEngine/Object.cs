@@ -38,7 +38,8 @@ namespace UnityEngine
     {
         internal Transform _transform;
         internal readonly List<Component> components = new List<Component>();
-        internal bool activeSelf = true;
+        internal bool _activeSelf = true;
+        public bool activeSelf { get { return _activeSelf; } }
         internal bool isPrefab;
         internal bool keepOnLoad;
 
@@ -65,7 +66,7 @@ namespace UnityEngine
         public int layer { get; set; }
         public bool activeInHierarchy
         {
-            get { return !destroyed && !isPrefab && activeSelf && (_transform.parent == null || _transform.parent.gameObject.activeInHierarchy); }
+            get { return !destroyed && !isPrefab && _activeSelf && (_transform.parent == null || _transform.parent.gameObject.activeInHierarchy); }
         }
 
         public void SetActive(bool value) { Engine.SetActive(this, value); }
