@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -17,20 +18,34 @@ public abstract class EngineTest : IDisposable
         PlayerPrefs.DeleteAll();
         MessageCenter.ClearMsgListener();
         SceneMgr.Instance.SceneName = null;
+        // The game's statics that live for the whole run start as they do at launch.
+        typeof(UICartoonMgr).GetField("_isPlayCartoon", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+        LevelManager.Levebool = true;
+        ColorBlockManager.gamebool = true;
+        NinjaUI.Tips1 = NinjaUI.Tips2 = NinjaTips.TipsBool = true;
+        StepDiagram.stepdiagrambool = StepDiagram.inputbool = false;
+        Program.RegisterScenes();
     }
 
     public void Dispose() { Engine.Out = Console.Out; }
 
     protected static void Frames(float seconds) { Engine.Frames(seconds); }
 
-    /// <summary>The Main Camera and an EventSystem, as every scene has.</summary>
-    protected static void CameraAndEvents()
+    /// <summary>The objects every scene has, as the player makes them.</summary>
+    protected static void CameraAndEvents() { Engine.Build(() => Layout.Shared()); }
+
+    /// <summary>Loads a scene through the player's layout.</summary>
+    protected static void Load(string scene) { Engine.LoadScene(scene); }
+
+    protected static void Tap(float x, float y)
     {
-        GameObject cam = new GameObject("Main Camera");
-        cam.tag = "MainCamera";
-        cam.transform.position = new Vector3(0, 0, -10);
-        cam.AddComponent<Camera>();
-        new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
+        Engine.Press(x, y);
+        Engine.Release();
+    }
+
+    protected static T Field<T>(object target, string name)
+    {
+        return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
     }
 
     protected static T Box<T>(string name, float x, float y, bool trigger = false) where T : Component

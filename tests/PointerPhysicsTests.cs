@@ -94,12 +94,6 @@ public class PointerPhysicsTests : EngineTest
     public void HandlerColliderHidesStainsThenFadesInAndFinishesOnce()
     {
         CameraAndEvents();
-        GameObject tips = new GameObject("Tips_Touch");
-        Tips_Touch touch = tips.AddComponent<Tips_Touch>();
-        touch.objFinger = new GameObject("finger");
-        GameObject tip = new GameObject("tip");
-        tip.AddComponent<SpriteRenderer>();
-        touch.animationTip = tip.AddComponent<Animation>();
         List<string> steps = new List<string>();
         MessageCenter.AddMsgListener("FINISH_STEP", e => steps.Add(e.Key));
         SpriteRenderer overlay = new GameObject("overlay").AddComponent<SpriteRenderer>();

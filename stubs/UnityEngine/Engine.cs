@@ -348,7 +348,7 @@ namespace UnityEngine
             for (Type type = from.GetType(); type != typeof(Component); type = type.BaseType)
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+                    if (f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                     if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     f.SetValue(to, Remap(f.GetValue(from), map));
                 }
@@ -475,7 +475,7 @@ namespace UnityEngine
 
         // ---- end of frame and scenes -----------------------------------------------------------------
 
-        static void EndOfFrame()
+        static void DestroyDue()
         {
             foreach (KeyValuePair<Object, double> d in pendingDestroy.ToArray())
                 if (time >= d.Value - 1e-6)
@@ -483,6 +483,11 @@ namespace UnityEngine
                     pendingDestroy.Remove(d);
                     DestroyNow(d.Key);
                 }
+        }
+
+        static void EndOfFrame()
+        {
+            DestroyDue();
             if (pendingScene != null)
             {
                 string name = pendingScene;
@@ -516,6 +521,8 @@ namespace UnityEngine
             SceneName = name;
             Print("scene: " + name);
             Build(build);
+            // What the new objects destroyed in Awake is gone before their first frame.
+            DestroyDue();
         }
     }
 }

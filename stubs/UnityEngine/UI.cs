@@ -29,7 +29,7 @@ namespace UnityEngine.UI
         {
             if (!(c.transform is RectTransform rt)) return false;
             Vector2 d = p - (Vector2)rt.position;
-            return System.Math.Abs(d.x) <= rt.sizeDelta.x / 2 && System.Math.Abs(d.y) <= rt.sizeDelta.y / 2;
+            return System.Math.Abs(d.x) < rt.sizeDelta.x / 2 && System.Math.Abs(d.y) < rt.sizeDelta.y / 2;
         }
     }
 
