@@ -13,6 +13,7 @@ public static class Program
         Engine.RegisterScene("游戏入口", EntryScene.Build);
         Engine.RegisterScene("SceneLoading", LoadingScene.Build);
         Engine.RegisterScene("关卡选择", LevelMapScene.Build);
+        Engine.RegisterScene("食物健康", FoodScene.Build);
     }
 
     public static void Main()

@@ -43,6 +43,17 @@ public abstract class EngineTest : IDisposable
         Engine.Release();
     }
 
+    /// <summary>Press at one point, move to another, hold there, release.</summary>
+    protected static void Drag(Vector3 from, Vector3 to, float hold = 0)
+    {
+        Engine.Press(from.x, from.y);
+        Engine.Move(to.x, to.y);
+        Frames(hold);
+        Engine.Release();
+    }
+
+    protected static Vector3 At(string name) { return GameObject.Find(name).transform.position; }
+
     protected static T Field<T>(object target, string name)
     {
         return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
