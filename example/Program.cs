@@ -14,6 +14,7 @@ public static class Program
         Engine.RegisterScene("SceneLoading", LoadingScene.Build);
         Engine.RegisterScene("关卡选择", LevelMapScene.Build);
         Engine.RegisterScene("食物健康", FoodScene.Build);
+        Engine.RegisterScene("刷牙游戏", BrushScene.Build);
     }
 
     public static void Main()
