@@ -15,6 +15,7 @@ public static class Program
         Engine.RegisterScene("关卡选择", LevelMapScene.Build);
         Engine.RegisterScene("食物健康", FoodScene.Build);
         Engine.RegisterScene("刷牙游戏", BrushScene.Build);
+        Engine.RegisterScene("色块游戏", ColorBlockScene.Build);
     }
 
     public static void Main()

@@ -59,7 +59,7 @@ public class ColorBlockPlayer : MonoBehaviour
         x4 = Vector3.Distance(mouspos, point[4].transform.position);
         // Each lane test requires that point to be nearer than the other four; on a tie no lane
         // wins and the x stays raw.
-        if (x < x1 && x < x2 && x2 < x3 && x < x4)
+        if (x < x1 && x < x2 && x < x3 && x < x4)
         {
             mouspos.x = point[0].transform.position.x;
         }
@@ -71,7 +71,7 @@ public class ColorBlockPlayer : MonoBehaviour
         {
             mouspos.x = point[2].transform.position.x;
         }
-        if (x3 < x && x3 < x2 && x3 < x && x3 < x1)
+        if (x3 < x && x3 < x2 && x3 < x4 && x3 < x1)
         {
             mouspos.x = point[3].transform.position.x;
         }

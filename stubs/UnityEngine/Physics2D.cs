@@ -135,21 +135,25 @@ namespace UnityEngine
             return new RaycastHit2D();
         }
 
-        static bool Overlap(Collider2D a, Collider2D b, out Vector2 push)
+        /// <summary>Colliders closer than this touch, as Unity's contact offset makes them.</summary>
+        const float ContactOffset = 0.01f;
+
+        /// <summary>Whether the two overlap (or, given a margin, come that near), and the push that takes a out of b.</summary>
+        static bool Overlap(Collider2D a, Collider2D b, out Vector2 push, float margin = 0)
         {
             Vector2 d = a.Center - b.Center;
             push = Vector2.zero;
             if (a.IsCircle && b.IsCircle)
             {
                 float depth = a.Radius + b.Radius - d.magnitude;
-                if (depth <= 0) return false;
+                if (depth <= -margin) return false;
                 push = (d.magnitude > 1e-5f ? d.normalized : Vector2.up) * depth;
                 return true;
             }
             if (!a.IsCircle && !b.IsCircle)
             {
                 float ox = a.Half.x + b.Half.x - Math.Abs(d.x), oy = a.Half.y + b.Half.y - Math.Abs(d.y);
-                if (ox <= 0 || oy <= 0) return false;
+                if (ox <= -margin || oy <= -margin) return false;
                 push = ox < oy ? new Vector2(d.x < 0 ? -ox : ox, 0) : new Vector2(0, d.y < 0 ? -oy : oy);
                 return true;
             }
@@ -157,7 +161,7 @@ namespace UnityEngine
             Vector2 c = circle.Center, bc = box.Center, h = box.Half;
             Vector2 near = new Vector2(Math.Clamp(c.x, bc.x - h.x, bc.x + h.x), Math.Clamp(c.y, bc.y - h.y, bc.y + h.y));
             Vector2 n = c - near;
-            if (n.magnitude >= circle.Radius) return false;
+            if (n.magnitude >= circle.Radius + margin) return false;
             if (n.magnitude > 1e-5f) n = n.normalized * (circle.Radius - n.magnitude);
             else
             {
@@ -192,7 +196,7 @@ namespace UnityEngine
                 Rigidbody2D rb = a.Body;
                 if (rb == null || rb.bodyType != RigidbodyType2D.Dynamic || a.isTrigger) continue;
                 foreach (Collider2D b in all)
-                    if (!b.isTrigger && b.Body != rb && Overlap(a, b, out Vector2 push))
+                    if (!b.isTrigger && b.Body != rb && Overlap(a, b, out Vector2 push) && push.magnitude > 0)
                     {
                         rb.transform.position += (Vector3)push;
                         Vector2 n = push.normalized;
@@ -212,7 +216,8 @@ namespace UnityEngine
                 {
                     Collider2D a = all[i], b = all[j];
                     Rigidbody2D ra = a.Body, rb = b.Body;
-                    if (ra == null && rb == null || ra == rb || !Overlap(a, b, out _)) continue;
+                    float margin = a.isTrigger || b.isTrigger ? 0 : ContactOffset;
+                    if (ra == null && rb == null || ra == rb || !Overlap(a, b, out _, margin)) continue;
                     if (a.id > b.id) { Collider2D s = a; a = b; b = s; }
                     long key = (long)a.id << 32 | (uint)b.id;
                     now.Add(key);

@@ -7,7 +7,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 5;
-        const float Aspect = (float)Screen.width / Screen.height;
 
         public static Camera main
         {
@@ -19,18 +18,21 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>World units a pixel, the same on both axes.</summary>
+        double UnitsPerPixel { get { return 2.0 * orthographicSize / Screen.height; } }
+
         public Vector3 ScreenToWorldPoint(Vector3 p)
         {
             Vector3 c = transform.position;
-            return new Vector3(c.x + (p.x / Screen.width * 2 - 1) * orthographicSize * Aspect,
-                c.y + (p.y / Screen.height * 2 - 1) * orthographicSize, c.z + p.z);
+            return new Vector3((float)(c.x + (p.x - Screen.width / 2) * UnitsPerPixel),
+                (float)(c.y + (p.y - Screen.height / 2) * UnitsPerPixel), c.z + p.z);
         }
 
         public Vector3 WorldToScreenPoint(Vector3 w)
         {
             Vector3 c = transform.position;
-            return new Vector3(((w.x - c.x) / (orthographicSize * Aspect) + 1) / 2 * Screen.width,
-                ((w.y - c.y) / orthographicSize + 1) / 2 * Screen.height, w.z - c.z);
+            return new Vector3((float)((w.x - c.x) / UnitsPerPixel + Screen.width / 2),
+                (float)((w.y - c.y) / UnitsPerPixel + Screen.height / 2), w.z - c.z);
         }
 
         public Ray ScreenPointToRay(Vector3 p) { return new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0)), Vector3.forward); }
