@@ -16,6 +16,7 @@ public static class Program
         Engine.RegisterScene("食物健康", FoodScene.Build);
         Engine.RegisterScene("刷牙游戏", BrushScene.Build);
         Engine.RegisterScene("色块游戏", ColorBlockScene.Build);
+        Engine.RegisterScene("牙医游戏", DentistScene.Build);
     }
 
     public static void Main()
