@@ -17,6 +17,7 @@ public static class Program
         Engine.RegisterScene("刷牙游戏", BrushScene.Build);
         Engine.RegisterScene("色块游戏", ColorBlockScene.Build);
         Engine.RegisterScene("牙医游戏", DentistScene.Build);
+        Engine.RegisterScene("牙齿美容", BeautyScene.Build);
     }
 
     public static void Main()

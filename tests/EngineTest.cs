@@ -11,14 +11,16 @@ using Xunit;
 /// </summary>
 public abstract class EngineTest : IDisposable
 {
-    protected EngineTest()
+    protected EngineTest() { ResetAll(); }
+
+    /// <summary>Everything as at launch: the engine, PlayerPrefs, the listeners and the game's statics.</summary>
+    protected static void ResetAll()
     {
         Engine.Reset();
         Engine.Out = System.IO.TextWriter.Null;
         PlayerPrefs.DeleteAll();
         MessageCenter.ClearMsgListener();
         SceneMgr.Instance.SceneName = null;
-        // The game's statics that live for the whole run start as they do at launch.
         typeof(UICartoonMgr).GetField("_isPlayCartoon", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
         LevelManager.Levebool = true;
         ColorBlockManager.gamebool = true;

@@ -113,8 +113,9 @@ public class EndAnimationTests : EngineTest
         Assert.Equal("ShotGame", SceneMgr.Instance.SceneName);
         Assert.Equal(1, PlayerPrefs.GetInt("PlayTimes"));
 
-        Engine.Reset();
-        Program.RegisterScenes();
+        int playTimes = PlayerPrefs.GetInt("PlayTimes");
+        ResetAll();
+        PlayerPrefs.SetInt("PlayTimes", playTimes);
         GameOver("美容游戏");
         Frames(0.2f);
         Assert.True(Printed("sound: 71"));
