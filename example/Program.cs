@@ -18,6 +18,7 @@ public static class Program
         Engine.RegisterScene("色块游戏", ColorBlockScene.Build);
         Engine.RegisterScene("牙医游戏", DentistScene.Build);
         Engine.RegisterScene("牙齿美容", BeautyScene.Build);
+        Engine.RegisterScene("ShotGame", ShotScene.Build);
     }
 
     public static void Main()
