@@ -19,6 +19,7 @@ public static class Program
         Engine.RegisterScene("牙医游戏", DentistScene.Build);
         Engine.RegisterScene("牙齿美容", BeautyScene.Build);
         Engine.RegisterScene("ShotGame", ShotScene.Build);
+        Engine.RegisterScene("忍者小游戏", NinjaScene.Build);
     }
 
     public static void Main()
