@@ -27,11 +27,7 @@ public class BeautyTests : EngineTest
     static void TurnTheGear(int frames)
     {
         Engine.Press(6, 1);
-        for (int k = 1; k <= frames; k++)
-        {
-            float a = k * 30 * Mathf.PI / 180;
-            Engine.Move(5 + (float)System.Math.Cos(a), 1 + (float)System.Math.Sin(a), 0.02f);
-        }
+        Circle(5, 1, 30, frames);
         Engine.Release();
     }
 
@@ -46,9 +42,7 @@ public class BeautyTests : EngineTest
         Assert.True(Printed("牙齿矫正成功"));
         Assert.False(LevelManager.Levebool);
         Frames(2.1f);
-        Assert.True(Printed("sound: 71"));
-        Assert.NotNull(GameObject.Find("GameAnimations"));
-        NoExceptions();
+        EndAnimationShown("71");
     }
 
     [Fact]

@@ -69,9 +69,7 @@ public class BrushTests : EngineTest
         Assert.Equal(3, PlayerPrefs.GetInt("Levelindex"));
         Assert.True(Printed("sound: 太棒了牙齿刷得白花花的"));
         Frames(3.1f);
-        Assert.True(Printed("sound: 62"));
-        Assert.NotNull(GameObject.Find("GameAnimations"));
-        NoExceptions();
+        EndAnimationShown("62");
     }
 
     [Fact]

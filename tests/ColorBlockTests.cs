@@ -41,9 +41,7 @@ public class ColorBlockTests : EngineTest
         Assert.NotNull(GameObject.Find("WinPanel"));
         Tap(0, -2);
         Assert.Equal(4, PlayerPrefs.GetInt("Levelindex"));
-        Assert.True(Printed("sound: 65"));
-        Assert.NotNull(GameObject.Find("GameAnimations"));
-        NoExceptions();
+        EndAnimationShown("65");
     }
 
     [Fact]

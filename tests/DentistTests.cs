@@ -50,18 +50,12 @@ public class DentistTests : EngineTest
         Assert.True(Printed("12"));
         Frames(0.6f);
         Engine.Press(6.5f, 2);
-        for (int k = 1; k <= 120 && !Printed("14"); k++)
-        {
-            float a = -k * 20 * Mathf.PI / 180;
-            Engine.Move(5.5f + (float)System.Math.Cos(a), 2 + (float)System.Math.Sin(a), 0.02f);
-        }
+        Circle(5.5f, 2, -20, 120, () => Printed("14"));
         Engine.Release();
         Assert.True(Printed("14"));
         Assert.Equal(5, PlayerPrefs.GetInt("Levelindex"));
         Frames(2.1f);
-        Assert.True(Printed("sound: 68"));
-        Assert.NotNull(GameObject.Find("GameAnimations"));
-        NoExceptions();
+        EndAnimationShown("68");
     }
 
     [Fact]

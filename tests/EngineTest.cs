@@ -56,6 +56,25 @@ public abstract class EngineTest : IDisposable
 
     protected static Vector3 At(string name) { return GameObject.Find(name).transform.position; }
 
+    /// <summary>The end animation of a game is up, with the first of its voices.</summary>
+    protected static void EndAnimationShown(string firstVoice)
+    {
+        Assert.True(Printed("sound: " + firstVoice));
+        Assert.NotNull(GameObject.Find("GameAnimations"));
+        NoExceptions();
+    }
+
+    /// <summary>The held pointer goes round (x, y) at radius 1 from angle 0, a step of the given degrees a frame
+    /// (negative: clockwise), until the frames are up or done says so.</summary>
+    protected static void Circle(float x, float y, float degrees, int frames, System.Func<bool> done = null)
+    {
+        for (int k = 1; k <= frames && (done == null || !done()); k++)
+        {
+            double a = k * degrees * System.Math.PI / 180;
+            Engine.Move(x + (float)System.Math.Cos(a), y + (float)System.Math.Sin(a), Engine.FrameTime);
+        }
+    }
+
     protected static T Field<T>(object target, string name)
     {
         return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);

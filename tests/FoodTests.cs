@@ -83,9 +83,7 @@ public class FoodTests : EngineTest
         Assert.True(Printed("拼图完成"));
         Frames(2.2f);
         Assert.Equal(2, PlayerPrefs.GetInt("Levelindex"));
-        Assert.True(Printed("sound: 59"));
-        Assert.NotNull(GameObject.Find("GameAnimations"));
-        NoExceptions();
+        EndAnimationShown("59");
     }
 
     [Fact]

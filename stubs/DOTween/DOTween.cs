@@ -100,34 +100,30 @@ namespace DG.Tweening
             });
         }
 
-        public static Tweener DOMoveX(this Transform target, float endValue, float duration)
+        /// <summary>Moves one axis (0 x, 1 y) of the world or local position, leaving the others as they are.</summary>
+        static Tweener MoveAxis(Transform target, int axis, float endValue, float duration, bool local)
         {
-            float from = target.position.x;
-            return new Tweener(target, duration, e => { Vector3 p = target.position; p.x = Lerp(from, endValue, e); target.position = p; });
+            Vector3 start = local ? target.localPosition : target.position;
+            float from = axis == 0 ? start.x : start.y;
+            return new Tweener(target, duration, e =>
+            {
+                Vector3 p = local ? target.localPosition : target.position;
+                if (axis == 0) p.x = Lerp(from, endValue, e);
+                else p.y = Lerp(from, endValue, e);
+                if (local) target.localPosition = p;
+                else target.position = p;
+            });
         }
 
-        public static Tweener DOMoveY(this Transform target, float endValue, float duration)
-        {
-            float from = target.position.y;
-            return new Tweener(target, duration, e => { Vector3 p = target.position; p.y = Lerp(from, endValue, e); target.position = p; });
-        }
+        public static Tweener DOMoveX(this Transform target, float endValue, float duration) { return MoveAxis(target, 0, endValue, duration, false); }
+        public static Tweener DOMoveY(this Transform target, float endValue, float duration) { return MoveAxis(target, 1, endValue, duration, false); }
+        public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration) { return MoveAxis(target, 0, endValue, duration, true); }
+        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration) { return MoveAxis(target, 1, endValue, duration, true); }
 
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
         {
             Vector3 from = target.localPosition;
             return new Tweener(target, duration, e => target.localPosition = Lerp(from, endValue, e));
-        }
-
-        public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration)
-        {
-            float from = target.localPosition.x;
-            return new Tweener(target, duration, e => { Vector3 p = target.localPosition; p.x = Lerp(from, endValue, e); target.localPosition = p; });
-        }
-
-        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration)
-        {
-            float from = target.localPosition.y;
-            return new Tweener(target, duration, e => { Vector3 p = target.localPosition; p.y = Lerp(from, endValue, e); target.localPosition = p; });
         }
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
@@ -174,22 +170,26 @@ namespace DG.Tweening
             return new Tweener(target, duration, t => target.transform.position = from + Shake(strength, t, fadeOut), Ease.Linear);
         }
 
+        /// <summary>Tweens the alpha of a colour read and written through the two calls.</summary>
+        static Tweener Fade(UnityEngine.Object target, Func<Color> get, Action<Color> set, float endValue, float duration)
+        {
+            float from = get().a;
+            return new Tweener(target, duration, e => { Color c = get(); c.a = Lerp(from, endValue, e); set(c); });
+        }
+
         public static Tweener DOFade(this Material target, float endValue, float duration)
         {
-            float from = target.color.a;
-            return new Tweener(target, duration, e => { Color c = target.color; c.a = Lerp(from, endValue, e); target.color = c; });
+            return Fade(target, () => target.color, c => target.color = c, endValue, duration);
         }
 
         public static Tweener DOFade(this SpriteRenderer target, float endValue, float duration)
         {
-            float from = target.color.a;
-            return new Tweener(target, duration, e => { Color c = target.color; c.a = Lerp(from, endValue, e); target.color = c; });
+            return Fade(target, () => target.color, c => target.color = c, endValue, duration);
         }
 
         public static Tweener DOFade(this Graphic target, float endValue, float duration)
         {
-            float from = target.color.a;
-            return new Tweener(target, duration, e => { Color c = target.color; c.a = Lerp(from, endValue, e); target.color = c; });
+            return Fade(target, () => target.color, c => target.color = c, endValue, duration);
         }
     }
 }

@@ -19,20 +19,18 @@ namespace UnityEngine
     {
         public static void Log(object message) { Engine.Print(message == null ? "Null" : message.ToString()); }
         public static void LogWarning(object message) { Engine.Print("warning: " + message); }
-        public static void LogError(object message) { Engine.Print("error: " + message); }
     }
 
     /// <summary>Kept in memory for the run.</summary>
     public static class PlayerPrefs
     {
         static readonly Dictionary<string, int> ints = new Dictionary<string, int>();
-        public static int GetInt(string key) { return GetInt(key, 0); }
-        public static int GetInt(string key, int defaultValue) { return ints.TryGetValue(key, out int v) ? v : defaultValue; }
+        public static int GetInt(string key) { return ints.TryGetValue(key, out int v) ? v : 0; }
         public static void SetInt(string key, int value) { ints[key] = value; }
         public static void DeleteAll() { ints.Clear(); }
     }
 
-    public enum SystemLanguage { Chinese, ChineseSimplified, ChineseTraditional, English, Japanese, French, German, Unknown }
+    public enum SystemLanguage { Chinese, English, ChineseSimplified = 40, ChineseTraditional = 41 }
 
     public static class Application
     {
