@@ -56,9 +56,10 @@ namespace UnityEngine
     public class Renderer : Component
     {
         [SerializeField] bool _enabled = true;
+        [SerializeField] int _sortingOrder;
         Material _material;
         public bool enabled { get { return _enabled; } set { _enabled = value; } }
-        public int sortingOrder { get; set; }
+        public int sortingOrder { get { return _sortingOrder; } set { _sortingOrder = value; } }
         public Material material { get { return _material ?? (_material = new Material { owner = this }); } }
     }
 
@@ -90,9 +91,11 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
+        [SerializeField] Color _startColor = Color.white;
+        [SerializeField] float _startSize = 1;
         public bool isPlaying { get; private set; }
-        public Color startColor { get; set; } = Color.white;
-        public float startSize { get; set; } = 1;
+        public Color startColor { get { return _startColor; } set { _startColor = value; } }
+        public float startSize { get { return _startSize; } set { _startSize = value; } }
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
     }
