@@ -47,6 +47,33 @@ public class StartAndMapTests : EngineTest
     }
 
     [Fact]
+    public void ASecondVisitToTheEntrySkipsTheCartoonAndKeepsTheFirstVoiceManager()
+    {
+        Load("游戏入口");
+        Engine.Frame();
+        VoiceManager first = VoiceManager.Instance;
+        Load("游戏入口");
+        Engine.Frame();
+        MenusAreUp();
+        Assert.Same(first, VoiceManager.Instance);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void LoadNextSceneCancelsPendingCallbacksAndGoesThroughLoading()
+    {
+        Load("游戏入口");
+        bool called = false;
+        SingletonMono<WaitToDoSomething>.Instance.WaitForTimeToDo(1, () => called = true);
+        SceneMgr.Instance.LoadNextScene("关卡选择");
+        Engine.Frame();
+        Assert.Equal("SceneLoading", Engine.SceneName);
+        Frames(2.5f);
+        Assert.Equal("关卡选择", Engine.SceneName);
+        Assert.False(called);
+    }
+
+    [Fact]
     public void AFirstVisitToTheMapSavesLevelOne()
     {
         Load("关卡选择");
