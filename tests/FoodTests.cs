@@ -32,7 +32,8 @@ public class FoodTests : EngineTest
         Frames(2);
     }
 
-    static void Cold()
+    /// <summary>The cold button, then the lens finds the quilt and the sun.</summary>
+    static void FindQuiltAndSun()
     {
         Tap(-5, -1);
         Frames(1.2f);
@@ -41,6 +42,11 @@ public class FoodTests : EngineTest
             Drag(At("放大镜"), At(find));
             Tap(At(find).x, At(find).y);
         }
+    }
+
+    static void Cold()
+    {
+        FindQuiltAndSun();
         Frames(2.1f);
         for (int batch = 0; batch < 3; batch++)
         {
@@ -103,13 +109,7 @@ public class FoodTests : EngineTest
     {
         FeedThree();
         Frames(1.5f);
-        Tap(-5, -1);
-        Frames(1.2f);
-        foreach (string find in new[] { "被子", "太阳光" })
-        {
-            Drag(At("放大镜"), At(find));
-            Tap(At(find).x, At(find).y);
-        }
+        FindQuiltAndSun();
         Frames(3.4f);
         for (int n = 1; n <= 9; n++)
         {

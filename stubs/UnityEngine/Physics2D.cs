@@ -191,12 +191,14 @@ namespace UnityEngine
                 if (rb.angularVelocity != 0) t.rotation = t.rotation * Quaternion.Euler(0, 0, rb.angularVelocity * dt);
             }
             List<Collider2D> all = Colliders();
+            Dictionary<Collider2D, Rigidbody2D> bodies = new Dictionary<Collider2D, Rigidbody2D>();
+            foreach (Collider2D c in all) bodies[c] = c.Body;
             foreach (Collider2D a in all)
             {
-                Rigidbody2D rb = a.Body;
+                Rigidbody2D rb = bodies[a];
                 if (rb == null || rb.bodyType != RigidbodyType2D.Dynamic || a.isTrigger) continue;
                 foreach (Collider2D b in all)
-                    if (!b.isTrigger && b.Body != rb && Overlap(a, b, out Vector2 push) && push.magnitude > 0)
+                    if (!b.isTrigger && bodies[b] != rb && Overlap(a, b, out Vector2 push) && push.magnitude > 0)
                     {
                         rb.transform.position += (Vector3)push;
                         Vector2 n = push.normalized;
@@ -204,18 +206,18 @@ namespace UnityEngine
                         if (into < 0) rb.velocity -= n * into;
                     }
             }
-            Contacts(all);
+            Contacts(all, bodies);
             Particles(all);
         }
 
-        static void Contacts(List<Collider2D> all)
+        static void Contacts(List<Collider2D> all, Dictionary<Collider2D, Rigidbody2D> bodies)
         {
             HashSet<long> now = new HashSet<long>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Collider2D a = all[i], b = all[j];
-                    Rigidbody2D ra = a.Body, rb = b.Body;
+                    Rigidbody2D ra = bodies[a], rb = bodies[b];
                     float margin = a.isTrigger || b.isTrigger ? 0 : ContactOffset;
                     if (ra == null && rb == null || ra == rb || !Overlap(a, b, out _, margin)) continue;
                     if (a.id > b.id) { Collider2D s = a; a = b; b = s; }
