@@ -57,7 +57,9 @@ public static class FoodScene
         GameObject extinguisher = Hidden(Obj("灭火器", heat.transform, -5, -3));
         Box(extinguisher, 1, 1);
         GameObject spray = Obj("雾", extinguisher.transform, -5, -1.5f);
-        spray.AddComponent<ParticleSystem>();
+        ParticleSystem.CollisionModule sprayHits = spray.AddComponent<ParticleSystem>().collision;
+        sprayHits.enabled = true;
+        sprayHits.sendCollisionMessages = true;
         Box(spray, 1, 1, true);
         extinguisher.AddComponent<FoodHealthExtinguisher>();
         Hidden(Obj("太阳", tooth.transform, 6, 3));

@@ -17,12 +17,18 @@ public class FoodTests : EngineTest
         Frames(1.2f);
     }
 
-    static void Hot()
+    /// <summary>The hot button, then the pointer holds the extinguisher.</summary>
+    static void TakeExtinguisher()
     {
         Tap(-5, 1);
         Frames(1.2f);
         Vector3 extinguisher = At("灭火器");
         Engine.Press(extinguisher.x, extinguisher.y);
+    }
+
+    static void Hot()
+    {
+        TakeExtinguisher();
         for (int i = 0; i < 3; i++)
         {
             Engine.Move(-2 + 2 * i, 0.5f);
@@ -90,6 +96,23 @@ public class FoodTests : EngineTest
         Frames(2.2f);
         Assert.Equal(2, PlayerPrefs.GetInt("Levelindex"));
         EndAnimationShown("59");
+    }
+
+    [Fact]
+    public void AFireFadesOnlyWhileTheSprayIsOnIt()
+    {
+        FeedThree();
+        Frames(1.5f);
+        TakeExtinguisher();
+        Engine.Move(-2, 0.5f);
+        Frames(0.5f);
+        Engine.Release();
+        GameObject fire = GameObject.Find("火1");
+        float alpha = fire.GetComponent<ParticleSystem>().startColor.a;
+        Assert.True(alpha < 1);
+        Frames(3);
+        Assert.Equal(alpha, fire.GetComponent<ParticleSystem>().startColor.a);
+        Assert.True(fire.activeSelf);
     }
 
     [Fact]

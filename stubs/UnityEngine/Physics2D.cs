@@ -256,7 +256,7 @@ namespace UnityEngine
         {
             foreach (ParticleSystem ps in Engine.Active<ParticleSystem>())
             {
-                if (!ps.isPlaying) continue;
+                if (!ps.isPlaying || !ps.collision.enabled || !ps.collision.sendCollisionMessages) continue;
                 foreach (Collider2D own in ps.gameObject.GetComponents<Collider2D>())
                 {
                     if (!own.enabled) continue;

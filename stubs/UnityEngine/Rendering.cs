@@ -98,5 +98,18 @@ namespace UnityEngine
         public float startSize { get { return _startSize; } set { _startSize = value; } }
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
+
+        [SerializeField] bool _collisionEnabled;
+        [SerializeField] bool _sendCollisionMessages;
+        public CollisionModule collision { get { return new CollisionModule { system = this }; } }
+
+        /// <summary>Off unless the scene sets it: a playing system sends OnParticleCollision only when its module
+        /// is enabled and sends collision messages.</summary>
+        public struct CollisionModule
+        {
+            internal ParticleSystem system;
+            public bool enabled { get { return system._collisionEnabled; } set { system._collisionEnabled = value; } }
+            public bool sendCollisionMessages { get { return system._sendCollisionMessages; } set { system._sendCollisionMessages = value; } }
+        }
     }
 }
