@@ -26,8 +26,8 @@ public static class NinjaScene
             levels[i] = Button("关卡" + (i + 1), content, -6 + 3 * i, 0, 2, 2);
             levels[i].interactable = i < 3;
         }
-        Set(viewport.AddComponent<NinjaScrollRect>(), "_content", content);
-        Set(ui, "_scrollRect", viewport.transform);
+        content.gameObject.AddComponent<NinjaScrollRect>();
+        Set(ui, "_scrollRect", content);
         Set(ui, "_levelBtns", levels);
         Set(ui, "_timeUI", Text("时间", Hidden(Ui("计时", canvas, 0, 4)).transform, 0, 4, "10.00"));
         GameObject tips = Hidden(Ui("提示面板", canvas, 0, 0));

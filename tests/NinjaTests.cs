@@ -62,6 +62,10 @@ public class NinjaTests : EngineTest
         Frames(0.6f);
         Assert.True(Printed("sound: 解锁瞬间"));
         Assert.True(GameObject.Find("关卡4").GetComponent<Button>().interactable);
+        Assert.InRange(At("关卡4").x, -8.9f, 8.9f);
+        Tap(At("关卡4").x, 0);
+        Frames(0.6f);
+        Assert.Equal("NinjiaVsSushi", GameObject.Find("VS").GetComponent<DragonBones.UnityArmatureComponent>().animation.lastAnimationName);
         NoExceptions();
     }
 
