@@ -36,7 +36,6 @@ public class BrushTeethMangaer : MonoBehaviour
     }
     private void OnDestroy()
     {
-        // Clears all message listeners, not just this one.
-        MessageCenter.ClearMsgListener();
+        MessageCenter.RemoveMsgListener("OnToothPasteManager", OnToothPasteManager);
     }
 }

@@ -50,7 +50,10 @@ public class BrushTeethToothBrush : MonoBehaviour
             Debug.Log("开始刷牙");
             // Tells the mask where to draw, using the x position of the point currently being
             // cleaned.
-            MessageCenter.DispatchMessage("OnToothBrushDrawMask", new MessageEntity(null, _points[_pointcount].transform.position.x));
+            if (_pointcount < _points.Length)
+            {
+                MessageCenter.DispatchMessage("OnToothBrushDrawMask", new MessageEntity(null, _points[_pointcount].transform.position.x));
+            }
             _toothbrushDB.animation.Play("Brush", 0);
             // The collider is on only while the button is held, so brushing counts only while
             // pressing.

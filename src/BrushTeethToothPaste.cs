@@ -126,7 +126,7 @@ public class BrushTeethToothPaste : MonoBehaviour
 
     }
 
-    private void OnMouseUpAsButton()
+    private void OnMouseUp()
     {
         Singleton<AudioManager>.Instance.StopEffect("移动");
         if (percentage>.35f) 

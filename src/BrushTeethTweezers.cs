@@ -85,13 +85,12 @@ public class BrushTeethTweezers : MonoBehaviour
             collision.transform.parent.gameObject.SetActive(false);
             _tweezersDB.animation.Play("Close", 1);
             Debug.Log("丢到垃圾桶");
-            _tweezersDB.animation.Play("Open", 1);
-            _tween = transform.DOMove(collision.transform.position + x, .5f);
+            _tween = transform.DOMove(collision.transform.position + x, .5f).OnComplete(() => _tweezersDB.animation.Play("Open", 1));
             // Clearing the flag ends all dragging, so the tweezers stay at the trash.
             _whether = false;
             if (transform.Find("提示") != null)
             {
-                Destroy(_Trash.transform.Find("提示").gameObject);
+                Destroy(transform.Find("提示").gameObject);
             }
             SingletonMono<WaitToDoSomething>.Instance.WaitForTimeToDo(1.5f, () => { Singleton<AudioManager>.Instance.PlayEffect("垃圾瓶子", false); });
             // The step diagram starts 2 s later; Update then calls Onbrushteeth once the diagram

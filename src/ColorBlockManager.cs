@@ -160,7 +160,8 @@ public class ColorBlockManager : MonoBehaviour
 
     private void OnDestroy()
     {
-        MessageCenter.ClearMsgListener();
+        MessageCenter.RemoveMsgListener("OnLevelManager", OnLevel);
+        MessageCenter.RemoveMsgListener("OnAddFractionManager", OnAddFraction);
     }
     private void Update()
     {

@@ -28,6 +28,10 @@ public class ColorBlockPlayer : MonoBehaviour
         self = transform.position;
         MessageCenter.AddMsgListener("OnSetPlayerActive", OnSetPlayerActive);
     }
+    private void OnDestroy()
+    {
+        MessageCenter.RemoveMsgListener("OnSetPlayerActive", OnSetPlayerActive);
+    }
     private void OnSetPlayerActive(MessageEntity msgEntity)
     {
         transform.position = self;

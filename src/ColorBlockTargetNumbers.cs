@@ -60,6 +60,12 @@ public class ColorBlockTargetNumbers : MonoBehaviour
         MessageCenter.AddMsgListener("OnSetSpeedTarNum", OnSetSpeed);
         MessageCenter.AddMsgListener("OnAgainLevelTarNum", OnAgainLevel);
     }
+
+    void OnDestroy()
+    {
+        MessageCenter.RemoveMsgListener("OnSetSpeedTarNum", OnSetSpeed);
+        MessageCenter.RemoveMsgListener("OnAgainLevelTarNum", OnAgainLevel);
+    }
     /// <summary>
     /// 再来一次后的重新生成设置
     /// </summary>
@@ -88,8 +94,7 @@ public class ColorBlockTargetNumbers : MonoBehaviour
     /// <param name="msgEntity"></param>
     private void OnSetSpeed(MessageEntity msgEntity)
     {
-        // The cast truncates to a whole number, so a speed factor of 1.5 is applied as 1.
-        variable = (int)msgEntity.Value[0];
+        variable = System.Convert.ToSingle(msgEntity.Value[0]);
     }
 
     void Update()

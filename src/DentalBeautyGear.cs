@@ -110,7 +110,7 @@ public class DentalBeautyGear : Common_Item
 
     private void OnDestroy()
     {
-        MessageCenter.ClearMsgListener();
+        MessageCenter.RemoveMsgListener("OnOrthopaedic", OnOrthopaedic);
     }
 
 }

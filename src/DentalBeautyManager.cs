@@ -62,7 +62,8 @@ public class DentalBeautyManager : MonoBehaviour
 
     private void OnDestroy()
     {
-        MessageCenter.ClearMsgListener();
+        MessageCenter.RemoveMsgListener("OnBrokenTeethManager", OnBrokenTeethManager);
+        MessageCenter.RemoveMsgListener("OnGearManager", OnGearManager);
     }
 
     void Update()

@@ -178,8 +178,7 @@ public class DentalGamesFillTooth : MonoBehaviour
 
     void OnDestroy()
     {
-        // Clears every message listener, not only the one this class added.
-        MessageCenter.ClearMsgListener();
+        MessageCenter.RemoveMsgListener("OnAddToothFill", OnAddToothFill);
     }
 
 }

@@ -76,7 +76,7 @@ public class Game_Animations : MonoBehaviour
         animationRight.gameObject.SetActive(true);
         animationRight.Play();
         // The left character loops "Step" while the right one plays its intro.
-        _leftBone.animation.Play("Step", -1);
+        _leftBone.animation.Play("Step", 0);
 
         if (_rightBone.animation.animationNames.Contains("Step"))
         {

@@ -89,6 +89,10 @@ public class LevelManager : MonoBehaviour
         {
         }
     }
+    void OnDestroy()
+    {
+        MessageCenter.RemoveMsgListener("AddLevelindex", AddLevelindex);
+    }
     void LeveDB(string type, EventObject eventObject)
     {
         for (int i = 1; i <= Levelindex; i++)

@@ -33,7 +33,7 @@ public class MoveItemBase : MonoBehaviour {
         if (IsCanMove)
         {
             // Raised sorting order keeps the dragged piece above others; it is restored in
-            // Complete.
+            // Complete, or when a wrong drop sends the piece back.
             GetComponent<SpriteRenderer>().sortingOrder = 10;
             Vector3 temp = Camera.main.ScreenToWorldPoint(Input.mousePosition) + Offest;
             transform.position = new Vector3(temp.x, temp.y, 0);
@@ -60,6 +60,7 @@ public class MoveItemBase : MonoBehaviour {
         else if(IsCanMove)
         {
             Debug.Log("安装错误");
+            GetComponent<SpriteRenderer>().sortingOrder = OriginSortingOrder;
             Tweener = transform.DOScale(OriginScale, 0.3f);
             // Tweener now holds the move tween, not the scale tween.
             Tweener = transform.DOMove(StartPos, 0.5f);
@@ -91,10 +92,12 @@ public class MoveItemBase : MonoBehaviour {
             if (collision.gameObject.name[6] == this.name[6])
             {
                 PosCount--;
-                // Leaving any one matching point marks the piece as not placed, even if other
-                // points still overlap.
-                IsTrue = false;
-                ItemParent = null;
+                // The piece stays placed while it still overlaps four matching points.
+                IsTrue = PosCount > 0;
+                if (PosCount < 4)
+                {
+                    ItemParent = null;
+                }
             }
         }
     }

@@ -26,6 +26,11 @@ public class StepDiagram : MonoBehaviour {
         MessageCenter.AddMsgListener("OnPlayDBStepDiagram", OnPlayDBStepDiagram);
     }
 
+    private void OnDestroy()
+    {
+        MessageCenter.RemoveMsgListener("OnPlayDBStepDiagram", OnPlayDBStepDiagram);
+    }
+
     private void OnPlayDBStepDiagram(MessageEntity msgEntity)
     {
         // Slides down first; the clip starts 0.5 s later, once the 0.7 s drop is mostly done.

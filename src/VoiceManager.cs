@@ -121,8 +121,7 @@ public class VoiceManager : MonoBehaviour
             return;
         }
 
-        // An unknown name starts no coroutine, so the chain stops there and IsFinishEffect is not
-        // set.
+        // An unknown name ends the chain there, as its last clip does.
         if (_voiceDictionary.ContainsKey(voiceNames[_index]))
         {
             _voiceSource.clip = _voiceDictionary[voiceNames[_index]];
@@ -131,6 +130,11 @@ public class VoiceManager : MonoBehaviour
             // Each clip schedules the next after its own length, so four clips of 2 s each finish
             // after about 8 s.
             StartCoroutine(DelayCallBack1(_voiceSource.clip.length, voiceNames));
+        }
+        else
+        {
+            _index = 1000;
+            IsFinishEffect = true;
         }
     }
 

@@ -73,6 +73,16 @@ public class BrushTests : EngineTest
     }
 
     [Fact]
+    public void TheManagerGoneLeavesTheOtherListeners()
+    {
+        Load("刷牙游戏");
+        Object.Destroy(GameObject.Find("管理"));
+        Engine.Frame();
+        MessageCenter.DispatchMessage("PLAY_GAMEOVER_ANIM", new MessageEntity("刷牙游戏"));
+        EndAnimationShown("62");
+    }
+
+    [Fact]
     public void TheTweezersReleasedAwayFromTheFoodBitGoBack()
     {
         OpenTheMouth();

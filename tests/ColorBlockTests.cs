@@ -48,6 +48,8 @@ public class ColorBlockTests : EngineTest
     public void AWrongColourLosesAndAgainRebuildsTheRow()
     {
         Start();
+        ColorBlockTargetNumbers left = GameObject.Find("色块行").GetComponent<ColorBlockTargetNumbers>();
+        Start();
         string colour = Player().tag;
         Tap(TopGroup().First(b => b.GetChild(0).tag != colour).position.x, 0);
         Frames(5);
@@ -61,6 +63,7 @@ public class ColorBlockTests : EngineTest
         Frames(0.3f);
         Assert.InRange(At("色块行").y, 0, 0.5f);
         Assert.Equal(5, TopGroup().Count);
+        Assert.Null(Field<DG.Tweening.Tweener>(left, "tweener"));
     }
 
     [Fact]

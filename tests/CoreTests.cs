@@ -63,13 +63,13 @@ public class VoiceManagerTests : EngineTest
     }
 
     [Fact]
-    public void AnUnknownNameStopsTheChainUnfinished()
+    public void AnUnknownNameEndsTheChain()
     {
         VoiceManager voices = Voices();
         voices.PlayVoices(new[] { "59", "没有这个", "60" });
         Frames(1);
         Assert.Equal(new[] { "sound: 59" }, Engine.Lines.Where(l => l.StartsWith("sound")));
-        Assert.False(voices.IsFinishEffect);
+        Assert.True(voices.IsFinishEffect);
     }
 
     [Fact]

@@ -58,7 +58,7 @@ public class PointerPhysicsTests : EngineTest
     }
 
     [Fact]
-    public void MoveItemBaseSnapsOnFourMatchingPointsElseGoesBack()
+    public void MoveItemBaseSnapsOnFourMatchingPointsStillOverlappedElseGoesBack()
     {
         CameraAndEvents();
         int finished = 0;
@@ -69,7 +69,7 @@ public class PointerPhysicsTests : EngineTest
         piece.gameObject.AddComponent<SpriteRenderer>();
         piece.ItemPos = slot;
         Kinematic(piece);
-        foreach (Vector2 p in new[] { new Vector2(4.8f, 0.2f), new Vector2(5.2f, 0.2f), new Vector2(4.8f, -0.2f), new Vector2(5.2f, -0.2f) })
+        foreach (Vector2 p in new[] { new Vector2(4.8f, 0.2f), new Vector2(5.2f, 0.2f), new Vector2(4.8f, -0.2f), new Vector2(5.2f, -0.2f), new Vector2(5.9f, 0) })
             Box<Transform>("Point_A", p.x, p.y, true).tag = "Point";
         Box<Transform>("Point_B", 2, 3, true).tag = "Point";
         Engine.Frame();
@@ -83,6 +83,7 @@ public class PointerPhysicsTests : EngineTest
 
         Engine.Press(0, 0);
         Engine.Move(5, 0);
+        Engine.Move(4.8f, 0);
         Engine.Release();
         Frames(0.6f);
         Assert.Same(slot, piece.transform.parent);
