@@ -121,7 +121,7 @@ public class VoiceManager : MonoBehaviour
             return;
         }
 
-        // An unknown name ends the chain there, as its last clip does.
+        // An unknown name ends the chain there, as running past its last clip does.
         if (_voiceDictionary.ContainsKey(voiceNames[_index]))
         {
             _voiceSource.clip = _voiceDictionary[voiceNames[_index]];
@@ -133,8 +133,8 @@ public class VoiceManager : MonoBehaviour
         }
         else
         {
-            _index = 1000;
             IsFinishEffect = true;
+            StopDelayCallVoices();
         }
     }
 
