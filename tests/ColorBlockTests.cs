@@ -56,6 +56,10 @@ public class ColorBlockTests : EngineTest
         Assert.Null(Player());
         Assert.NotNull(GameObject.Find("FailPanel"));
         Assert.True(Printed("失败"));
+        MessageCenter.DispatchMessage("OnSetSpeedTarNum", new MessageEntity(null, 0.5f));
+        float y = At("色块行").y;
+        Frames(1);
+        Assert.InRange(At("色块行").y - y, 0.09f, 0.11f);
         Tap(0, -2);
         Assert.Null(GameObject.Find("FailPanel"));
         Frames(1.8f);
