@@ -35,7 +35,7 @@ public class BrushTeethOralCavity : MonoBehaviour
         // Saved progress only moves forward: a player already past stage 3 keeps the higher value.
         if (PlayerPrefs.GetInt("Levelindex") <= 2)
         {
-            Debug.Log($"第{3}关");
+            Debug.Log("第3关");
             PlayerPrefs.SetInt("Levelindex", 3);
         }
 
@@ -46,7 +46,7 @@ public class BrushTeethOralCavity : MonoBehaviour
         _oralcavityDB.animation.Play("IdleClose", 0);
         // The 3-second delay lets the sparkle effect and the voice line play before the game-over
         // message is sent.
-        SingletonMono<WaitToDoSomething>.Instance.WaitForTimeToDo(3, () => { MessageCenter.DispatchMessage("PLAY_GAMEOVER_ANIM", new MessageEntity("刷牙游戏")); }); ;
+        SingletonMono<WaitToDoSomething>.Instance.WaitForTimeToDo(3, () => { MessageCenter.DispatchMessage("PLAY_GAMEOVER_ANIM", new MessageEntity("刷牙游戏")); });
     }
 
     //接触刷牙关闭口腔

@@ -76,7 +76,7 @@ public class ColorBlockManager : MonoBehaviour
                     Singleton<AudioManager>.Instance.PlayBGM("BGM3");
                     if (PlayerPrefs.GetInt("Levelindex") <= 3)
                     {
-                        Debug.Log($"第{4}关");
+                        Debug.Log("第4关");
                         PlayerPrefs.SetInt("Levelindex", 4);
                     }
                     Debug.Log("已经完成第一关");

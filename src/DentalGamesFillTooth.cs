@@ -163,7 +163,7 @@ public class DentalGamesFillTooth : MonoBehaviour
             // Raises the saved level to 5 only if it is lower, so a later level stays unlocked.
             if (PlayerPrefs.GetInt("Levelindex") <= 4)
             {
-                Debug.Log("第" + 5 + "关");
+                Debug.Log("第5关");
                 PlayerPrefs.SetInt("Levelindex", 5);
             }
             Singleton<AudioManager>.Instance.PlayEffect("闪亮2");

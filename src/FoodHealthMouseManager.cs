@@ -131,7 +131,7 @@ public class FoodHealthMouseManager : MonoBehaviour
             // progress.
             if (PlayerPrefs.GetInt("Levelindex") <= 1)
             {
-                Debug.Log("第" + (1 + 1) + "关");
+                Debug.Log("第2关");
                 PlayerPrefs.SetInt("Levelindex", 2);
             }
             Singleton<AudioManager>.Instance.PlayBGM("BGM3");

@@ -41,7 +41,7 @@ public class NinjaUI : MonoBehaviour {
         IsChinese = LanguageLocalization.IsChinese;
         if(IsChinese) {
             for(int i = 0; i < Chinese.Length - 1; i++) {
-                Chinese[i].SetActive(true); ;
+                Chinese[i].SetActive(true);
                 English[i].SetActive(false);
             }
             _readyGoDB = Chinese[3].GetComponent<UnityArmatureComponent>();

@@ -75,7 +75,7 @@ public class Tips_Touch : Singleton<Tips_Touch> {
             case MoveType.rotateRight:
                 animationTip.Play("提示旋转");
                 animationTip.transform.GetComponent<SpriteRenderer>().sprite = spRotateArrow;
-                transform.rotation = Quaternion.Euler(new Vector3(0, 00, 0));
+                transform.rotation = Quaternion.Euler(new Vector3(0, 0, 0));
                 break;
             case MoveType.press:
                 // Press has no arrow clip of its own and shows the tap hint at the same position
