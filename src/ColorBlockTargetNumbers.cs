@@ -36,11 +36,11 @@ public class ColorBlockTargetNumbers : MonoBehaviour
         // values from 0 to 4.
         for (int i = 0; i < blockCount; i++)
         {
-            GameObject go2 = (GameObject)Instantiate(targets[index]);
+            GameObject go2 = Instantiate(targets[index]);
             go2.transform.parent = transform;
             go2.transform.localPosition = new Vector3(go2.transform.localPosition.x, selfY, 0);
             go2.transform.localPosition -= new Vector3(0, variableY, 0);
-            GameObject go = (GameObject)Instantiate(targets[ranNumbers[index] + 5]);
+            GameObject go = Instantiate(targets[ranNumbers[index] + 5]);
             go.transform.parent = go2.transform;
             go.transform.localPosition = Vector3.zero;
             index++;

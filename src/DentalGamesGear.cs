@@ -25,7 +25,7 @@ public class DentalGamesGear : Common_Item
         // the gear faces the pointer, for example a pointer straight below gives -90 degrees.
         float _dot = _worldPosition.x / _worldPosition.magnitude;
         float _theat = Mathf.Acos(_dot);
-        float _theat2 = _theat * 180 / 3.1415927f;
+        float _theat2 = _theat * 180 / Mathf.PI;
         _theat2 = _worldPosition.y < 0 ? -_theat2 : _theat2;
         transform.localRotation = Quaternion.Euler(new Vector3(0, 0, _theat2));
         float _rotateRight = transform.localRotation.z - _rotateRightBefore;
