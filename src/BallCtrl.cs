@@ -28,16 +28,16 @@ public class BallCtrl : MonoBehaviour {
 
     private void Awake() {
         MessageCenter.AddMsgListener("FinishCurLevel", OnFinishCurLevel);
-        MessageCenter.AddMsgListener("WVContinueBasketball", OnWVCOntinueBasketball);
+        MessageCenter.AddMsgListener("WVContinueBasketball", OnWVContinueBasketball);
     }
 
     private void OnDestroy() {
         MessageCenter.RemoveMsgListener("FinishCurLevel", OnFinishCurLevel);
-        MessageCenter.RemoveMsgListener("WVContinueBasketball", OnWVCOntinueBasketball);
+        MessageCenter.RemoveMsgListener("WVContinueBasketball", OnWVContinueBasketball);
     }
 
     //看完视频继续游戏
-    private void OnWVCOntinueBasketball(MessageEntity msgEntity) {
+    private void OnWVContinueBasketball(MessageEntity msgEntity) {
         _isFreezing = false;
     }
 

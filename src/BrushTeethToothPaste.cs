@@ -19,7 +19,7 @@ public class BrushTeethToothPaste : MonoBehaviour
     [SerializeField]
     private GameObject _OKbtn;
 
-    private bool _whether = true,_whetherbool,_bool;
+    private bool _unfinished = true,_canSqueeze,_isSqueezing;
     private Tweener _tweener;
     private float percentage;
 
@@ -59,20 +59,20 @@ public class BrushTeethToothPaste : MonoBehaviour
         Destroy(_toothpasteDb.gameObject);
         _toothpasteDb.RemoveDBEventListener(EventObject.COMPLETE, OnOpenLid);
         _toothpasteDB.animation.Play("OpenLid", 1);
-        _toothpasteDB.AddDBEventListener(EventObject.COMPLETE, OnWhether);
+        _toothpasteDB.AddDBEventListener(EventObject.COMPLETE, OnLidOpened);
     }
-    private void OnWhether(string type, EventObject eventObject)
+    private void OnLidOpened(string type, EventObject eventObject)
     {
-        _whetherbool = true;
+        _canSqueeze = true;
     }
 
     //挤牙膏
     private void OnMouseDown()
     {
         
-        if (_whetherbool) 
+        if (_canSqueeze) 
         {
-            _bool = true;
+            _isSqueezing = true;
             Debug.Log("开始挤牙膏");
             Singleton<AudioManager>.Instance.PlayEffect("移动", true);
         }
@@ -80,7 +80,7 @@ public class BrushTeethToothPaste : MonoBehaviour
     
     private void OnMouseDrag()
     {
-        if (_bool&&_whetherbool) 
+        if (_isSqueezing&&_canSqueeze) 
         {    
             // The mask moves right by one world unit per second of dragging, no matter which way
             // the mouse moves.
@@ -131,14 +131,14 @@ public class BrushTeethToothPaste : MonoBehaviour
         Singleton<AudioManager>.Instance.StopEffect("移动");
         if (percentage>.35f) 
         {
-            _whether = false;
-            _whetherbool = false;
+            _unfinished = false;
+            _canSqueeze = false;
         }
-        if (!_whether)
+        if (!_unfinished)
         {
             Singleton<AudioManager>.Instance.StopEffect("移动");
             Debug.Log("挤牙膏完成");
-            _whether = false;
+            _unfinished = false;
         }
         else
         {

@@ -14,7 +14,7 @@ public class BrushTeethTweezers : MonoBehaviour
 
     private Vector3 _selfpoint;
     private Tween _tween;
-    private bool _whether = true,_stepdiagram;
+    private bool _canDrag = true,_stepdiagram;
     private UnityArmatureComponent _tweezersDB;
 
     private void Start()
@@ -43,7 +43,7 @@ public class BrushTeethTweezers : MonoBehaviour
         {
             Destroy(transform.Find("提示").gameObject);
         }
-        if (_whether)
+        if (_canDrag)
         {
             Debug.Log("拿起镊子");
         }
@@ -51,7 +51,7 @@ public class BrushTeethTweezers : MonoBehaviour
     }
     private void OnMouseDrag()
     {
-        if (_whether)
+        if (_canDrag)
         {
             // While dragging, the small circle collider replaces the box so that only the tip
             // picks up bits.
@@ -65,7 +65,7 @@ public class BrushTeethTweezers : MonoBehaviour
     }
     private void OnMouseUp()
     {
-        if (_whether)
+        if (_canDrag)
         {
             Debug.Log("放开镊子");
             GetComponent<BoxCollider2D>().enabled = true;
@@ -87,7 +87,7 @@ public class BrushTeethTweezers : MonoBehaviour
             Debug.Log("丢到垃圾桶");
             _tween = transform.DOMove(collision.transform.position + x, .5f).OnComplete(() => _tweezersDB.animation.Play("Open", 1));
             // Clearing the flag ends all dragging, so the tweezers stay at the trash.
-            _whether = false;
+            _canDrag = false;
             if (transform.Find("提示") != null)
             {
                 Destroy(transform.Find("提示").gameObject);

@@ -51,49 +51,49 @@ public class ColorBlockPlayer : MonoBehaviour
     {
         // Mouse y is replaced by the player's own y, so only horizontal distance to each lane
         // point counts.
-        Vector3 mouspos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-        float mousepos = mouspos.x;
-        mouspos.y = transform.position.y;
-        mouspos.z = 0;
+        Vector3 mousepos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        float mousex = mousepos.x;
+        mousepos.y = transform.position.y;
+        mousepos.z = 0;
         float x, x1, x2, x3, x4;
-        x = Vector3.Distance(mouspos, point[0].transform.position);
-        x1 = Vector3.Distance(mouspos, point[1].transform.position);
-        x2 = Vector3.Distance(mouspos, point[2].transform.position);
-        x3 = Vector3.Distance(mouspos, point[3].transform.position);
-        x4 = Vector3.Distance(mouspos, point[4].transform.position);
+        x = Vector3.Distance(mousepos, point[0].transform.position);
+        x1 = Vector3.Distance(mousepos, point[1].transform.position);
+        x2 = Vector3.Distance(mousepos, point[2].transform.position);
+        x3 = Vector3.Distance(mousepos, point[3].transform.position);
+        x4 = Vector3.Distance(mousepos, point[4].transform.position);
         // Each lane test requires that point to be nearer than the other four; on a tie no lane
         // wins and the x stays raw.
         if (x < x1 && x < x2 && x < x3 && x < x4)
         {
-            mouspos.x = point[0].transform.position.x;
+            mousepos.x = point[0].transform.position.x;
         }
         if (x1 < x && x1 < x2 && x1 < x3 && x1 < x4)
         {
-            mouspos.x = point[1].transform.position.x;
+            mousepos.x = point[1].transform.position.x;
         }
         if (x2 < x && x2 < x1 && x2 < x3 && x2 < x4)
         {
-            mouspos.x = point[2].transform.position.x;
+            mousepos.x = point[2].transform.position.x;
         }
         if (x3 < x && x3 < x2 && x3 < x4 && x3 < x1)
         {
-            mouspos.x = point[3].transform.position.x;
+            mousepos.x = point[3].transform.position.x;
         }
         if (x4 < x && x4 < x2 && x4 < x3 && x4 < x1)
         {
-            mouspos.x = point[4].transform.position.x;
+            mousepos.x = point[4].transform.position.x;
         }
-        if (Mathf.Abs(mousepos-mouspos.x)>1) 
+        if (Mathf.Abs(mousex-mousepos.x)>1) 
         {
-            tweener = transform.DOMoveX(mouspos.x, .01f);
+            tweener = transform.DOMoveX(mousepos.x, .01f);
         }
-        if (Mathf.Abs(mousepos - mouspos.x) < .5f)
+        if (Mathf.Abs(mousex - mousepos.x) < .5f)
         {
-            tweener = transform.DOMoveX(mouspos.x, .3f);
+            tweener = transform.DOMoveX(mousepos.x, .3f);
         }
         // This unconditional tween runs after the two above, so a 0.15 s move is always the one
         // that ends up applied.
-        tweener = transform.DOMoveX(mouspos.x, .15f);
+        tweener = transform.DOMoveX(mousepos.x, .15f);
     }
 
     private void OnCollisionEnter2D(Collision2D collision)

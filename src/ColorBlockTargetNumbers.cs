@@ -14,14 +14,14 @@ public class ColorBlockTargetNumbers : MonoBehaviour
     private int index = 0;
     private float selfY;
     private DG.Tweening.Tweener tweener;
-    private float variableY;
-    private float variable = 1;
+    private float offsetY;
+    private float speedFactor = 1;
     public float speed = 0.2f;
 
     void Awake()
     {
         selfY = transform.position.y;
-        variableY = selfY;
+        offsetY = selfY;
         ranNumbers = IndexRandomNum2.GetIndexRandomNum(0, 5);
         SetTargetDB();
     }
@@ -39,7 +39,7 @@ public class ColorBlockTargetNumbers : MonoBehaviour
             GameObject go2 = Instantiate(targets[index]);
             go2.transform.parent = transform;
             go2.transform.localPosition = new Vector3(go2.transform.localPosition.x, selfY, 0);
-            go2.transform.localPosition -= new Vector3(0, variableY, 0);
+            go2.transform.localPosition -= new Vector3(0, offsetY, 0);
             GameObject go = Instantiate(targets[ranNumbers[index] + 5]);
             go.transform.parent = go2.transform;
             go.transform.localPosition = Vector3.zero;
@@ -48,7 +48,7 @@ public class ColorBlockTargetNumbers : MonoBehaviour
             // blockCount 12 fills groups of 5, 5 and 2.
             if (index >= 5)
             {
-                variableY += 2;
+                offsetY += 2;
                 ranNumbers = IndexRandomNum2.GetRandom(5);
                 index = 0;
             }
@@ -73,7 +73,7 @@ public class ColorBlockTargetNumbers : MonoBehaviour
     private void OnAgainLevel(MessageEntity msgEntity)
     {
         index = 0;
-        variableY = selfY;
+        offsetY = selfY;
         // Starts at 1 so the first child survives the rebuild; only the spawned blocks should come
         // after it.
         for (int i = 1; i < transform.childCount; i++)
@@ -94,13 +94,13 @@ public class ColorBlockTargetNumbers : MonoBehaviour
     /// <param name="msgEntity"></param>
     private void OnSetSpeed(MessageEntity msgEntity)
     {
-        variable = System.Convert.ToSingle(msgEntity.Value[0]);
+        speedFactor = System.Convert.ToSingle(msgEntity.Value[0]);
     }
 
     void Update()
     {
-        // With speed 0.2 and variable 1 the row climbs 0.2 units per second whatever the frame
+        // With speed 0.2 and speedFactor 1 the row climbs 0.2 units per second whatever the frame
         // rate.
-        transform.position = transform.position + new Vector3(0, speed * variable, 0) * Time.deltaTime;
+        transform.position = transform.position + new Vector3(0, speed * speedFactor, 0) * Time.deltaTime;
     }
 }

@@ -10,7 +10,7 @@ public class DentalBeautyBrokenTeeth : MonoBehaviour
     /// <summary>
     /// True until the tooth is seated in its gap; after that drag and release do nothing.
     /// </summary>
-    bool _brokenwhether = true;
+    bool _canDrag = true;
 
 
     // Start is called before the first frame update
@@ -41,7 +41,7 @@ public class DentalBeautyBrokenTeeth : MonoBehaviour
 
         Finger_Tips.Instance.CloseFinger();
 
-        if (_brokenwhether)
+        if (_canDrag)
         {
             Debug.Log("拿起烂牙");
         }
@@ -54,7 +54,7 @@ public class DentalBeautyBrokenTeeth : MonoBehaviour
 
     private void OnMouseDrag()
     {
-        if (_brokenwhether)
+        if (_canDrag)
         {
             Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             mousePos.z = 0;
@@ -76,7 +76,7 @@ public class DentalBeautyBrokenTeeth : MonoBehaviour
                 // works on the settled tooth.
                 GetComponent<BoxCollider2D>().enabled = true;
                 GetComponent<CircleCollider2D>().enabled = false;
-                _brokenwhether = false;
+                _canDrag = false;
                 transform.GetComponent<SpriteRenderer>().sortingOrder = 13;
                 // This tooth draws one layer lower than the others.
                 if (gameObject.name == "烂牙3")
@@ -93,7 +93,7 @@ public class DentalBeautyBrokenTeeth : MonoBehaviour
 
     private void OnMouseUp()
     {
-        if (_brokenwhether)
+        if (_canDrag)
         {
             if (_brokenpoint.transform.Find("提示") != null)
             {

@@ -10,7 +10,7 @@ public class DentalBeautyOrthopaedic : MonoBehaviour
 
     private Vector3 _selfpoint;
     private Tween _tween;
-    bool _brokenwhether = true;
+    bool _canDrag = true;
 
 
     // Start is called before the first frame update
@@ -33,7 +33,7 @@ public class DentalBeautyOrthopaedic : MonoBehaviour
 
     private void OnMouseDown()
     {
-        if (_brokenwhether)
+        if (_canDrag)
         {
             Debug.Log("拿起矫正器");
         }
@@ -46,7 +46,7 @@ public class DentalBeautyOrthopaedic : MonoBehaviour
 
     private void OnMouseDrag()
     {
-        if (_brokenwhether)
+        if (_canDrag)
         {
 
             Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
@@ -61,7 +61,7 @@ public class DentalBeautyOrthopaedic : MonoBehaviour
     private void OnMouseUp()
     {
 
-        if (_brokenwhether)
+        if (_canDrag)
         {
 
             Debug.Log("放开矫正器");

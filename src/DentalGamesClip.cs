@@ -15,7 +15,7 @@ public class DentalGamesClip : MoveItemBase
     private int _direction = 1;//方向
     [SerializeField]
     private GameObject _toothclipDB;
-    private UnityArmatureComponent _fillersDB;//龙骨动画
+    private UnityArmatureComponent _clipDB;//龙骨动画
     private int _clampcount;//夹子计算器
     private GameObject _badteeth;//坏牙
     private bool _parentbool = true;
@@ -36,7 +36,7 @@ public class DentalGamesClip : MoveItemBase
     {
         base.Start();
 
-        _fillersDB = transform.Find("夹子").GetComponent<UnityArmatureComponent>();
+        _clipDB = transform.Find("夹子").GetComponent<UnityArmatureComponent>();
     }
 
     void Update()
@@ -45,31 +45,31 @@ public class DentalGamesClip : MoveItemBase
         if (Input.GetMouseButton(0) && !IsCanMove && _startmyselfX.x != 0)
         {
             Vector2 _mousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            Vector2 _worldPosition = _mousePosition - _startmyselfX;//差距
+            Vector2 _dragDelta = _mousePosition - _startmyselfX;//差距
             _startmyselfX = _mousePosition;
-            _worldPosition = _worldPosition * _direction;//方向
+            _dragDelta = _dragDelta * _direction;//方向
 
 
             // A leftward drag arms one clamp squeeze; it is counted on mouse release, and two
             // squeezes are needed before the tooth can be pulled.
-            if (_worldPosition.x < 0 && _clampcount < 2)//左键
+            if (_dragDelta.x < 0 && _clampcount < 2)//左键
             {
                 _toothclipDBbool = true;
 
             }
 
             //下一步拔牙
-            if (_clampcount >= 2 && _worldPosition.y < 0)
+            if (_clampcount >= 2 && _dragDelta.y < 0)
             {
                 //丢进垃圾桶
                 Debug.Log("向上拔牙");
-                _worldPosition.x = 0;
-                transform.position -= (Vector3)_worldPosition;
+                _dragDelta.x = 0;
+                transform.position -= (Vector3)_dragDelta;
 
                 // Lifting the clip above y = 2 counts as the tooth being pulled out.
                 if (transform.position.y > 2)
                 {
-                    _fillersDB.sortingOrder = 26;
+                    _clipDB.sortingOrder = 26;
                     Debug.Log("丢进垃圾桶");
                     
                     SingletonMono<WaitToDoSomething>.Instance.WaitForTimeToDo(0.5f,()=> {
@@ -134,7 +134,7 @@ public class DentalGamesClip : MoveItemBase
                 transform.parent = transform.parent.parent;
                 Singleton<DentalGamesLeftHand>.Instance.DownMove();
             }
-            _fillersDB.sortingOrder = 15;
+            _clipDB.sortingOrder = 15;
             Debug.Log("拿起拔牙器");
             GetComponent<BoxCollider2D>().enabled = false;
             GetComponent<CircleCollider2D>().enabled = true;
@@ -163,7 +163,7 @@ public class DentalGamesClip : MoveItemBase
             Debug.Log("放开拔牙器");
             GetComponent<BoxCollider2D>().enabled = true;
             GetComponent<CircleCollider2D>().enabled = false;
-            _fillersDB.animation.Play("Static", 0);
+            _clipDB.animation.Play("Static", 0);
         }
 
         // A squeeze only counts if a leftward drag happened since the last release.
@@ -180,7 +180,7 @@ public class DentalGamesClip : MoveItemBase
             {
                 Tips_Touch.Instance.Show(transform.position, MoveType.up);
             }
-            _fillersDB.animation.Play("Clamp2", 1);
+            _clipDB.animation.Play("Clamp2", 1);
         }
         
     }
@@ -201,7 +201,7 @@ public class DentalGamesClip : MoveItemBase
           Debug.Log("夹住坏牙");
           GetComponent<BoxCollider2D>().enabled = true;
           _badteeth = collision.gameObject;
-          _fillersDB.animation.Play("Clamp", 1);
+          _clipDB.animation.Play("Clamp", 1);
           IsCanMove = false;
           if (_badteeth.transform.parent.transform.Find("提示") != null)
           {

@@ -20,13 +20,13 @@ public class DentalGamesGear : Common_Item
         float _rotateRightBefore = transform.localRotation.z;
 
         Vector2 _mousePostion = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-        Vector2 _worldPosition = _mousePostion - (Vector2)transform.position;
+        Vector2 _dir = _mousePostion - (Vector2)transform.position;
         // Cosine of the angle from the gear centre to the mouse; the sign of y picks the half so
         // the gear faces the pointer, for example a pointer straight below gives -90 degrees.
-        float _dot = _worldPosition.x / _worldPosition.magnitude;
+        float _dot = _dir.x / _dir.magnitude;
         float _theat = Mathf.Acos(_dot);
         float _theat2 = _theat * 180 / Mathf.PI;
-        _theat2 = _worldPosition.y < 0 ? -_theat2 : _theat2;
+        _theat2 = _dir.y < 0 ? -_theat2 : _theat2;
         transform.localRotation = Quaternion.Euler(new Vector3(0, 0, _theat2));
         float _rotateRight = transform.localRotation.z - _rotateRightBefore;
 

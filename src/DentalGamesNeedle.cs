@@ -14,7 +14,7 @@ public class DentalGamesNeedle : MoveItemBase
     private GameObject _toothstishi;//牙齿刺
     private bool _parentbool = true;
 
-    private Vector3 _vector3;
+    private Vector3 _injectAngles;
 
     void OnEnable()
     {
@@ -26,8 +26,8 @@ public class DentalGamesNeedle : MoveItemBase
     protected override void Start()
     {
         // The injection pose is the starting angle turned 25 degrees more.
-        _vector3 = transform.localEulerAngles;//初试角度
-        _vector3.z += 25;
+        _injectAngles = transform.localEulerAngles;//初试角度
+        _injectAngles.z += 25;
         base.Start();
 
         _needleDB = transform.Find("麻醉针").GetComponent<UnityArmatureComponent>();
@@ -82,7 +82,7 @@ public class DentalGamesNeedle : MoveItemBase
           // Touching the injection spot locks the needle to a fixed pose and offset beside the
           // spot.
           IsCanMove = false;
-          transform.localEulerAngles = _vector3;
+          transform.localEulerAngles = _injectAngles;
           transform.position = collision.transform.position + new Vector3(1.1f, 1.9f, 0);
         }
     }

@@ -60,10 +60,10 @@ public class FoodHealthPlayer : MonoBehaviour
         // fed.
         if (foodnumber >= 3)
         {
-            GameObject gameObject = _food.transform.parent.gameObject;
-            for (int i = 0; i < gameObject.transform.childCount; i++)
+            GameObject foodgroup = _food.transform.parent.gameObject;
+            for (int i = 0; i < foodgroup.transform.childCount; i++)
             {
-                Destroy(gameObject.transform.GetChild(i).GetComponent<BoxCollider2D>());
+                Destroy(foodgroup.transform.GetChild(i).GetComponent<BoxCollider2D>());
             }
         }
     }

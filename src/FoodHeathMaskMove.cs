@@ -18,8 +18,8 @@ public class FoodHeathMaskMove : MonoBehaviour
 
     bool quiltbool;
     bool sunbool;
-    bool quiltb;
-    bool sunb;
+    bool quiltfound;
+    bool sunfound;
     /// <summary>
     /// Sets the sun as found under the lens and hides the quilt.
     /// </summary>
@@ -64,8 +64,8 @@ public class FoodHeathMaskMove : MonoBehaviour
     }
     private void OnMouseDown()
     {
-        // Each of quiltb and sunb stops its object from being counted twice.
-        if (!quiltb && quiltbool)
+        // Each of quiltfound and sunfound stops its object from being counted twice.
+        if (!quiltfound && quiltbool)
         {
             Debug.Log("找到被子");
             Singleton<AudioManager>.Instance.PlayEffect("通用动作1", false);
@@ -74,9 +74,9 @@ public class FoodHeathMaskMove : MonoBehaviour
             // Children 7 and 8 of the points object are where the found items are laid out.
             _tweener = quilt.transform.DOMove(_points.transform.GetChild(7).position, 1, false);
             AddJigsawCount();
-            quiltb = true;
+            quiltfound = true;
         }
-        if (!sunb && sunbool)
+        if (!sunfound && sunbool)
         {
             Debug.Log("找到太阳");
             Singleton<AudioManager>.Instance.PlayEffect("通用动作1", false);
@@ -84,7 +84,7 @@ public class FoodHeathMaskMove : MonoBehaviour
             _tweener = sunlight.transform.DOScale(0.2f, 1f);
             _tweener = sunlight.transform.DOMove(_points.transform.GetChild(8).position, 1, false);
             AddJigsawCount();
-            sunb = true;
+            sunfound = true;
         }
 
     }
