@@ -34,7 +34,7 @@ public class UICartoonMgr:MonoBehaviour
             _btnSkip.gameObject.GetComponent<Image>().color = _colors[num];
             _btnSkip.onClick.AddListener(OnBtnSkipClick);
 
-            _bone = base.GetComponentInChildren<UnityArmatureComponent>();
+            _bone = GetComponentInChildren<UnityArmatureComponent>();
             _bone.animation.Play("Step",1);
             _bone.AddDBEventListener(EventObject.COMPLETE,OnAnimComplete);
             //播放语音
@@ -43,7 +43,7 @@ public class UICartoonMgr:MonoBehaviour
         }
         else
         {
-            base.gameObject.SetActive(false);
+            gameObject.SetActive(false);
             _tgCanvas.SetActive(true);
             _xyCanvas.SetActive(true);
             _gameCanvas.SetActive(true);
@@ -59,7 +59,7 @@ public class UICartoonMgr:MonoBehaviour
         // Stops the chained voice-over so it does not run on after the skip.
         VoiceManager.Instance.StopDelayCallVoices();
         _btnSkip.gameObject.SetActive(false);
-        base.gameObject.SetActive(false);
+        gameObject.SetActive(false);
         _tgCanvas.SetActive(true);
         _xyCanvas.SetActive(true);
         _gameCanvas.SetActive(true);
@@ -70,7 +70,7 @@ public class UICartoonMgr:MonoBehaviour
     private void OnAnimComplete(string type, EventObject eventObject)
     {
         _btnSkip.gameObject.SetActive(false);
-        base.gameObject.SetActive(false);
+        gameObject.SetActive(false);
         _tgCanvas.SetActive(true);
         _xyCanvas.SetActive(true);
         _gameCanvas.SetActive(true);
