@@ -19,7 +19,7 @@ public class BrushTeethToothPaste : MonoBehaviour
     [SerializeField]
     private GameObject _OKbtn;
 
-    private bool _unfinished = true,_canSqueeze,_isSqueezing;
+    private bool _unfinished = true,_canSqueeze,_squeezeStarted;
     private Tweener _tweener;
     private float percentage;
 
@@ -72,7 +72,7 @@ public class BrushTeethToothPaste : MonoBehaviour
         
         if (_canSqueeze) 
         {
-            _isSqueezing = true;
+            _squeezeStarted = true;
             Debug.Log("开始挤牙膏");
             Singleton<AudioManager>.Instance.PlayEffect("移动", true);
         }
@@ -80,7 +80,7 @@ public class BrushTeethToothPaste : MonoBehaviour
     
     private void OnMouseDrag()
     {
-        if (_isSqueezing&&_canSqueeze) 
+        if (_squeezeStarted&&_canSqueeze) 
         {    
             // The mask moves right by one world unit per second of dragging, no matter which way
             // the mouse moves.
